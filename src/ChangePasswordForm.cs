@@ -49,7 +49,7 @@ namespace 格式帮
             }
             string sql = "update Tbl_Users set c_Password=@password where c_UserID=@userid;";
 
-            MySqlConnection conn = new MySqlConnection("server=203.0.113.10;port=3306;user=root;password=YOUR_DB_PASSWORD;database=db_ForChk;");
+            MySqlConnection conn = new MySqlConnection(GlobalFunction.ServerConnection);
 
             try
             {

@@ -8,6 +8,7 @@ using Microsoft.Office.Interop.Word;
 using MySql.Data.MySqlClient;
 using System.Windows.Forms;
 using System.Data;
+using System.Configuration;
 
 namespace 格式帮
 {
@@ -33,7 +34,7 @@ namespace 格式帮
         /// </summary>
         /// <param name="p"></param>
         /// <returns></returns>
-        public static string GetFullTextTrim(Paragraph p)
+        public static string GetFullTextTrim(this Paragraph p)
         {
             if (p == null) return "";
             string pText = p.Range.Text;
@@ -47,7 +48,7 @@ namespace 格式帮
         /// </summary>
         /// <param name="p"></param>
         /// <returns></returns>
-        public static string GetFullTextTrimAll(Paragraph p)
+        public static string GetFullTextTrimAll(this Paragraph p)
         {
             if (p == null) return "";
             string pText = p.Range.Text;
@@ -380,7 +381,7 @@ namespace 格式帮
                     msgForFormat.Message = "检测到新版本,是否前往更新？";
                     msgForFormat.Header = GlobalVariable.PluginName;
                     msgForFormat.ButtonOk = "前往更新";
-                    msgForFormat.url = "http://203.0.113.10:8001/packages/?name=" + GlobalVariable.TemplateID + ".zip";
+                    msgForFormat.url = UpdateAddress + GlobalVariable.TemplateID + ".zip";
                     msgForFormat.ShowDialog();
                 }
                 else if (availability == 3)//强制更新
@@ -389,7 +390,7 @@ namespace 格式帮
                     msgForFormat.Message = "检测到新版本，请更新后使用";
                     msgForFormat.Header = GlobalVariable.PluginName;
                     msgForFormat.ButtonOk = "前往更新";
-                    msgForFormat.url = "http://203.0.113.10:8001/packages/?name=" + GlobalVariable.TemplateID + ".zip";
+                    msgForFormat.url = UpdateAddress + GlobalVariable.TemplateID + ".zip";
                     msgForFormat.ShowDialog();
                     return false;
                 }
@@ -435,6 +436,22 @@ namespace 格式帮
             return true;
         }
 
+        /// <summary>
+        /// 服务器的连接，来自插件配置文件的设置 ServerConnection
+        /// </summary>
+        public static string ServerConnection
+        {
+            get { return ConfigurationManager.OpenExeConfiguration(typeof(GlobalFunction).Assembly.Location).AppSettings.Settings["ServerConnection"].Value; }
+        }
+
+        /// <summary>
+        /// 更新地址，在服务器的主机上
+        /// </summary>
+        public static string UpdateAddress
+        {
+            get { return "http://" + new MySqlConnectionStringBuilder(ServerConnection).Server + ":8001/packages/?name="; }
+        }
+
         //获取是否联网
         [System.Runtime.InteropServices.DllImport("wininet.dll")]
         private extern static bool InternetGetConnectedState(int Description, int ReservedValue);
@@ -449,8 +466,7 @@ namespace 格式帮
         public static int CheckLatestVersion()
         {
             string selectTemplate = "select * from Tbl_Template where c_TemplateID=@templateId";
-            string connStr = "server=203.0.113.10;port=3306;user=root;password=YOUR_DB_PASSWORD;database=db_ForChk;";
-            MySqlConnection conn = new MySqlConnection(connStr);
+            MySqlConnection conn = new MySqlConnection(ServerConnection);
             try
             {
                 conn.Open();

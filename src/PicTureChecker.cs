@@ -49,6 +49,11 @@ namespace 格式帮
             CheckPic();
         }
 
+        public static void CheckPic()
+        {
+            throw new NotImplementedException("issue: Picture check");
+        }
+
         /// <summary>
         /// 检查图片快样式
         /// </summary>

@@ -46,6 +46,16 @@ namespace 格式帮
         }
         
         
+        public static void EachRefCheck()
+        {
+            throw new NotImplementedException("issue: Reference check");
+        }
+
+        public static void PriorityCheck()
+        {
+            throw new NotImplementedException("issue: Reference check");
+        }
+
         //====参考文献检查
         public static bool IsMathRange(string superSeq)
         {

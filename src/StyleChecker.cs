@@ -43,6 +43,11 @@ namespace 格式帮
             MainBodyTableStyleCheck();
         }
 
+        public static void MainBodyTableStyleCheck()
+        {
+            throw new NotImplementedException("issue: Style check");
+        }
+
         // 目录部分检查
         public static void CatalogCheck(Microsoft.Office.Interop.Word.Range catalogRange)
         {

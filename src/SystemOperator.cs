@@ -253,6 +253,9 @@ namespace 格式帮
         public static void AddCommentToDocument()
         {
             int errCount = 0;
+            // Word gives a comment the author Application.UserName: the check's comments carry the plug-in's name.
+            string userName = GlobalVariable._wordApplication.UserName;
+            GlobalVariable._wordApplication.UserName = GlobalVariable.PluginName;
             foreach (Tuple<Range, string> tp in GlobalVariable.comments)
             {
                 try
@@ -271,6 +274,7 @@ namespace 格式帮
             // that only some checkers count are still reported.
             GlobalVariable.errorCount = Math.Max(GlobalVariable.errorCount, errCount);
             GlobalVariable._document.Comments.Add(GlobalVariable._range.Paragraphs.First.Range, "错误数:" + GlobalVariable.errorCount + "\n提醒数:" + GlobalVariable.remindCount + "\n说明:提醒部分的内容请斟酌实际情况修改");
+            GlobalVariable._wordApplication.UserName = userName;
             SQliteOperator.WriteToDataBase();
         }
 

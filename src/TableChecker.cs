@@ -16,6 +16,11 @@ namespace 格式帮
         {
             curChapter = curTableNum = 0;
         }
+        public static void Check()
+        {
+            throw new NotImplementedException("issue: Table check");
+        }
+
         /// <summary>
         /// A table counts as real if any row has a visible top, bottom, left, right or vertical
         /// border; a fully borderless grid is treated as layout. Any COM error yields false.

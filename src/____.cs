@@ -203,7 +203,7 @@ namespace 格式帮
         public static void LoadCoreVar()
         {
             /// 初始化1：全局word文档、首尾字符、时间等
-            _wordApplication = (Microsoft.Office.Interop.Word.Application)Marshal.GetActiveObject("Word.Application");
+            _wordApplication = Globals.ThisAddIn.Application;
             // The check works on whichever document is active at start-up. Switching documents
             // later does not change _document.
             _document = _wordApplication.ActiveDocument;
@@ -473,6 +473,21 @@ namespace 格式帮
             catch (Exception)
             {
             }
+        }
+
+        public static void PageEmptyCheck()
+        {
+            throw new NotImplementedException("issue: Page check");
+        }
+
+        public static void CheckHeader()
+        {
+            throw new NotImplementedException("issue: Page check");
+        }
+
+        public static void CheckFooter()
+        {
+            throw new NotImplementedException("issue: Page check");
         }
     }
 

@@ -1,0 +1,22 @@
+#!/usr/bin/env bash
+# Installs what is missing, starts the local MariaDB, builds everything and runs every test.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+need=()
+command -v mono >/dev/null || need+=(mono-devel)
+command -v xvfb-run >/dev/null || need+=(xvfb xauth)
+command -v mariadbd >/dev/null || need+=(mariadb-server)
+command -v gcc >/dev/null || need+=(gcc)
+if [ ${#need[@]} -gt 0 ]; then
+  apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
+fi
+if ! mysqladmin ping --silent 2>/dev/null; then
+  mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld
+  (mysqld_safe >/dev/null 2>&1 &)
+  for _ in $(seq 60); do mysqladmin ping --silent 2>/dev/null && break; sleep 1; done
+fi
+mysql < db/server.sql
+dotnet build example -nologo -v q
+dotnet build tests -nologo -v q
+runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -noappdomain -parallel none "$@"
