@@ -99,7 +99,9 @@ static class Host
         Application application = new Application();
         if (!document.TrimStart().StartsWith("<"))
             document = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "docs", document));
-        string path = Path.Combine(Path.GetTempPath(), "论文.xml");
+        string folder = Path.Combine(Path.GetTempPath(), "格式帮-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+        Directory.CreateDirectory(folder);
+        string path = Path.Combine(folder, "论文.xml");
         File.WriteAllText(path, document);
         application.Documents.Open(path);
         ThisAddIn addIn = new ThisAddIn(new ApplicationFactory(application));
