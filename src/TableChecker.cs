@@ -18,7 +18,29 @@ namespace 格式帮
         }
         public static void Check()
         {
-            throw new NotImplementedException("issue: Table check");
+            Init();
+            foreach (Bookmark mark in GlobalVariable._document.Bookmarks)
+            {
+                if (mark.Name != "正文") continue;
+                //每检查1个表格，进度条滚动1
+                classRunMaxStep = mark.Range.Tables.Count;
+                foreach (Table table in mark.Range.Tables)
+                {
+                    UpdateProgress("表格检查", classRunTimePercent / classRunMaxStep);
+                    if (!IsLegalTable(table)) continue;
+                    //新的一章从1开始计数
+                    int chapter = FindTableChapter(table);
+                    if (chapter != curChapter)
+                    {
+                        curChapter = chapter;
+                        curTableNum = 0;
+                    }
+                    curTableNum++;
+                    string s = CheckTableTitle(table) + CheckTableSpread(table);
+                    if (s.Length > 0) AddComment(table.Range, s);
+                    GlobalVariable.tableErrorCount += Regex.Matches(s, "错误:").Count;
+                }
+            }
         }
 
         /// <summary>
