@@ -107,9 +107,8 @@ namespace 格式帮
                 // float.Parse uses the current culture. A value such as "8.5" depends on the
                 // decimal separator of the machine.
                 float standard_height = float.Parse(sh_height);
-                // Floating shapes are held to 0.0001 cm, which in practice requires an exact
-                // match. Inline shapes below allow 0.01 cm.
-                if (Math.Abs(standard_height - tbp_height) > 0.0001)
+                // Tolerance of 0.01 cm, as for inline shapes below: Word keeps sizes in points.
+                if (Math.Abs(standard_height - tbp_height) > 0.01)
                 {
                     errorMess += "错误:图片高度不符号要求，应为" + standard_height .ToString()+ "厘米\n";
                     GlobalVariable.pictureErrorCount++;
@@ -120,7 +119,7 @@ namespace 格式帮
             if (sh_width != "")
             {
                 float standard_width = float.Parse(sh_width);
-                if (Math.Abs(standard_width - tbp_width) > 0.0001)
+                if (Math.Abs(standard_width - tbp_width) > 0.01)
                 {
                     errorMess += "错误:图片宽度不符号要求，应为" + standard_width .ToString()+ "厘米\n";
                     GlobalVariable.pictureErrorCount++;
