@@ -51,7 +51,92 @@ namespace 格式帮
 
         public static void CheckPic()
         {
-            throw new NotImplementedException("issue: Picture check");
+            Range mainBodyRange = null;
+            foreach (Bookmark mark in GlobalVariable._document.Bookmarks)
+            {
+                if (mark.Name == "正文") mainBodyRange = mark.Range;
+            }
+            //等待图题的图片数、图片后的空段落数、子图标题数，跨页累计
+            int numPic = 0, numBlank = 0, numSubTitle = 0;
+            List<int> tableStarts = new List<int>();
+            Pages pages = GlobalVariable._wordApplication.ActiveWindow.ActivePane.Pages;
+            classRunMaxStep = pages.Count;
+            foreach (Page page in pages)
+            {
+                SystemOperator.UpdateProgress("图片检查", classRunTimePercent / classRunMaxStep);
+                //按版面顺序收集本页正文中的矩形块
+                List<SingleRectangle> rectangles = new List<SingleRectangle>();
+                foreach (Word.Rectangle rect in page.Rectangles)
+                {
+                    Range range = rect.Range;
+                    if (range.Start < mainBodyRange.Start || range.Start >= mainBodyRange.End) continue;
+                    if (rect.RectangleType == WdRectangleType.wdShapeRectangle)
+                    {
+                        bool isPic = false;
+                        foreach (InlineShape inlineShape in range.InlineShapes)
+                        {
+                            if (GlobalVariable.inlineShapePicType.Contains(inlineShape.Type)) isPic = true;
+                        }
+                        foreach (Shape shape in range.ShapeRange)
+                        {
+                            if (GlobalVariable.msoShapeTypes.Contains(shape.Type)) isPic = true;
+                        }
+                        Paragraph p = range.Paragraphs.First;
+                        //文本框、图形
+                        if (!isPic) rectangles.Add(new SingleRectangle(SingleRectangleType.Rect, range, rect.Top, rect.Height));
+                        //图片形式的编号公式按文本处理
+                        else if (FormulaChecker.IsPictureFormula(p, GetFullText(p.Range))) rectangles.Add(new SingleRectangle(SingleRectangleType.Text, p.Range, rect.Top, rect.Height));
+                        else AddPicRectangles(rectangles, rect);
+                    }
+                    else if (range.Tables.Count > 0)
+                    {
+                        //每个表格只记一次
+                        Table table = range.Tables[1];
+                        if (tableStarts.Contains(table.Range.Start)) continue;
+                        tableStarts.Add(table.Range.Start);
+                        rectangles.Add(new SingleRectangle(SingleRectangleType.Table, table.Range, rect.Top, rect.Height));
+                    }
+                    else rectangles.Add(new SingleRectangle(SingleRectangleType.Text, range, rect.Top, rect.Height));
+                }
+                DeleteEmbodyRect(rectangles);
+                foreach (SingleRectangle r in rectangles)
+                {
+                    string errorMsg = "";
+                    switch (r.Type)
+                    {
+                        case SingleRectangleType.Pic:
+                            int pageNum = r.Range.get_Information(WdInformation.wdActiveEndPageNumber);
+                            if (numPic == 0) firstPicPageNum = pageNum;
+                            lastPicPageNum = pageNum;
+                            numPic++;
+                            break;
+                        case SingleRectangleType.Table:
+                            errorMsg = PicInTable(r, ref numPic, ref numSubTitle, ref firstPicPageNum, ref lastPicPageNum);
+                            break;
+                        case SingleRectangleType.Text:
+                            if (GetFullText(r.Range).Length == 0)
+                            {
+                                numBlank++;
+                                break;
+                            }
+                            //子图标题只属于等待图题的图片
+                            bool isSubTitle = numPic != 0 && FindSubTitle(r, ref numSubTitle);
+                            //图序与图题间的空格需保留，故只去除首尾空白
+                            if (!FindPicTitle(r, r.Range.Paragraphs.First.GetFullTextTrim(), ref numPic, ref numBlank, ref numSubTitle, ref errorMsg) && !isSubTitle)
+                            {
+                                //既非图题也非子图标题：之前的图片缺少图题
+                                numPic = 0;
+                                numSubTitle = 0;
+                                numBlank = 0;
+                            }
+                            break;
+                    }
+                    if (errorMsg.Length > 0)
+                    {
+                        SystemOperator.AddComment(r.Range, errorMsg);
+                    }
+                }
+            }
         }
 
         /// <summary>
