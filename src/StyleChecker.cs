@@ -43,9 +43,33 @@ namespace 格式帮
             MainBodyTableStyleCheck();
         }
 
+        // 正文中表格文字检查，一个表格的问题合为一条批注加在表格上
         public static void MainBodyTableStyleCheck()
         {
-            throw new NotImplementedException("issue: Style check");
+            var tableTextStyle = GlobalVariable.table_style.Select("c_StyleName ='表格'")[0];
+            foreach (Microsoft.Office.Interop.Word.Bookmark mark in GlobalVariable._document.Bookmarks)
+            {
+                if (mark.Name != "正文") continue;
+                foreach (Microsoft.Office.Interop.Word.Table table in mark.Range.Tables)
+                {
+                    string tableComment = "";
+                    foreach (Microsoft.Office.Interop.Word.Paragraph p in table.Range.Paragraphs)
+                    {
+                        // 获取除空格和单元格结束符外的文本，当且仅当有文字时检查
+                        string fullText = GlobalFunction.GetFullTextTrimAll(p).Replace("\a", "");
+                        if (fullText.Length != 0)
+                        {
+                            string comment = ParagraphStyleCheck(tableTextStyle, p) + RangeStyleCheck(tableTextStyle, p.Range);
+                            // 每条前面标明所在的单元格文字
+                            if (comment != "") tableComment += "\"" + fullText + "\"\n" + comment;
+                        }
+                    }
+                    if (tableComment != "")
+                    {
+                        SystemOperator.AddComment(table.Range, tableComment);
+                    }
+                }
+            }
         }
 
         // 目录部分检查
