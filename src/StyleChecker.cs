@@ -681,12 +681,12 @@ namespace 格式帮
             }
             if (Convert.IsDBNull(style["c_DoubleStrikeThrough"]) == false)
             {
-                if ((range.Font.StrikeThrough == -1 && style["c_DoubleStrikeThrough"].ToString() == "FALSE")
-                    || (range.Font.StrikeThrough == 0 && style["c_DoubleStrikeThrough"].ToString() == "TRUE"))
+                if ((range.Font.DoubleStrikeThrough == -1 && style["c_DoubleStrikeThrough"].ToString() == "FALSE")
+                    || (range.Font.DoubleStrikeThrough == 0 && style["c_DoubleStrikeThrough"].ToString() == "TRUE"))
                 {
                     fontHint += "错误:字体删除线设置不对 ";
                     GlobalVariable.styleErrorCount++;
-                    if (range.Font.StrikeThrough == 9999999)
+                    if (range.Font.DoubleStrikeThrough == 9999999)
                     {
                         fontHint += "错误:此段字体设置了混合删除线\n";
                     }
@@ -711,7 +711,7 @@ namespace 格式帮
                 {
                     fontHint += "错误:字体隐藏设置不对 ";
                     GlobalVariable.styleErrorCount++;
-                    if (range.Bold == 9999999)
+                    if (range.Font.Hidden == 9999999)
                     {
                         fontHint += "错误:此段字体设置了混合隐藏\n";
                     }
