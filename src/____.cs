@@ -255,14 +255,18 @@ namespace 格式帮
             patternTitle1Connector = SQliteOperator.getElement(table_style.Select("c_StyleName='正文' and c_Level='1'")[0], "c_SQNConnector", patternTitle1Connector);
             patternTitle2Connector = SQliteOperator.getElement(table_style.Select("c_StyleName='正文' and c_Level='2'")[0], "c_SQNConnector", patternTitle2Connector);
             patternTitle3Connector = SQliteOperator.getElement(table_style.Select("c_StyleName='正文' and c_Level='3'")[0], "c_SQNConnector", patternTitle3Connector);
+            //为匹配转义字符补充部分，转义后的连接符StrictTitleCheck也可用
+            if (patternTitle1Connector == ".") patternTitle1Connector = @"\.";
+            if (patternTitle2Connector == ".") patternTitle2Connector = @"\.";
+            if (patternTitle3Connector == ".") patternTitle3Connector = @"\.";
             patternTableTitleConnector = SQliteOperator.getElement(table_style.Select("c_StyleName='表题'")[0], "c_SQNConnector", patternTableTitleConnector);
             patternPictureTitleConnector = SQliteOperator.getElement(table_style.Select("c_StyleName='图题'")[0], "c_SQNConnector", patternPictureTitleConnector);
             // Builds the chapter pattern from the level-0 prefix and suffix. For example, with the
             // prefix "第" and the suffix "章" it matches "第3章 绪论". The trailing [^\.]+ needs at
             // least one more character after the suffix.
             patternTitle0 = @"^" + GlobalFunction.ReplaceSpecial(patternTitlePrefix[0]) + @"[0-9一二三四五六七八九十]+" + GlobalFunction.ReplaceSpecial(patternTitleSuffix[0]) + @"[^\.]+";
-            // Level 1 with connector "." gives ^\d+.\d+[^\.]+, which matches "2.1 方法". It also
-            // matches "2-1 x", because the connector is not escaped.
+            // Level 1 with connector "." gives ^\d+\.\d+[^\.]+, which matches "2.1 方法" but not
+            // "2018年起", because the connector is escaped above.
             patternTitle1 = @"^\d+" + patternTitle1Connector + @"\d+[^\.]+";
             patternTitle2 = @"^\d+" + patternTitle2Connector + @"\d+" + patternTitle2Connector + @"\d+[^\.]+";
             patternTitle3 = @"^\d+" + patternTitle3Connector + @"\d+" + patternTitle3Connector + @"\d+" + patternTitle3Connector + @"\d+[^\.]+";
