@@ -43,9 +43,33 @@ namespace 格式帮
             MainBodyTableStyleCheck();
         }
 
+        // 正文中表格文字检查，一个表格的问题合为一条批注加在表格上
         public static void MainBodyTableStyleCheck()
         {
-            throw new NotImplementedException("issue: Style check");
+            var tableTextStyle = GlobalVariable.table_style.Select("c_StyleName ='表格'")[0];
+            foreach (Microsoft.Office.Interop.Word.Bookmark mark in GlobalVariable._document.Bookmarks)
+            {
+                if (mark.Name != "正文") continue;
+                foreach (Microsoft.Office.Interop.Word.Table table in mark.Range.Tables)
+                {
+                    string tableComment = "";
+                    foreach (Microsoft.Office.Interop.Word.Paragraph p in table.Range.Paragraphs)
+                    {
+                        // 获取除空格和单元格结束符外的文本，当且仅当有文字时检查
+                        string fullText = GlobalFunction.GetFullTextTrimAll(p).Replace("\a", "");
+                        if (fullText.Length != 0)
+                        {
+                            string comment = ParagraphStyleCheck(tableTextStyle, p) + RangeStyleCheck(tableTextStyle, p.Range);
+                            // 每条前面标明所在的单元格文字
+                            if (comment != "") tableComment += "\"" + fullText + "\"\n" + comment;
+                        }
+                    }
+                    if (tableComment != "")
+                    {
+                        SystemOperator.AddComment(table.Range, tableComment);
+                    }
+                }
+            }
         }
 
         // 目录部分检查
@@ -657,12 +681,12 @@ namespace 格式帮
             }
             if (Convert.IsDBNull(style["c_DoubleStrikeThrough"]) == false)
             {
-                if ((range.Font.StrikeThrough == -1 && style["c_DoubleStrikeThrough"].ToString() == "FALSE")
-                    || (range.Font.StrikeThrough == 0 && style["c_DoubleStrikeThrough"].ToString() == "TRUE"))
+                if ((range.Font.DoubleStrikeThrough == -1 && style["c_DoubleStrikeThrough"].ToString() == "FALSE")
+                    || (range.Font.DoubleStrikeThrough == 0 && style["c_DoubleStrikeThrough"].ToString() == "TRUE"))
                 {
                     fontHint += "错误:字体删除线设置不对 ";
                     GlobalVariable.styleErrorCount++;
-                    if (range.Font.StrikeThrough == 9999999)
+                    if (range.Font.DoubleStrikeThrough == 9999999)
                     {
                         fontHint += "错误:此段字体设置了混合删除线\n";
                     }
@@ -687,7 +711,7 @@ namespace 格式帮
                 {
                     fontHint += "错误:字体隐藏设置不对 ";
                     GlobalVariable.styleErrorCount++;
-                    if (range.Bold == 9999999)
+                    if (range.Font.Hidden == 9999999)
                     {
                         fontHint += "错误:此段字体设置了混合隐藏\n";
                     }
