@@ -26,13 +26,13 @@ namespace 格式帮
                 {
                     string componentName = b.Range.Text;
                     DataRow dr = GlobalVariable.table_component.Select("c_ComponentName ='" + b.Name + "'")[0];
-                    if (Convert.IsDBNull(dr["c_WordLimit"])) continue;
                     string OnlyChinese = Regex.Replace(componentName, "[^\u4e00-\u9fa5·！￥（）：；“”‘’【】、《》，。]", "");
                     componentName = Regex.Replace(componentName, "[^\x21-\x2E\x30-\x7D]", " ");
                     char[] charSeparators = new char[] { ' ' };
                     String[] result = componentName.Split(charSeparators, StringSplitOptions.RemoveEmptyEntries);
                     int currentWordCount = OnlyChinese.Length + result.Length;
                     if (b.Name == "正文") GlobalVariable.WordCount = currentWordCount;
+                    if (Convert.IsDBNull(dr["c_WordLimit"])) continue;
                     string[] wordLimit = dr["c_WordLimit"].ToString().Split(',');
                     if(wordLimit.Length >1)
                     {
