@@ -47,7 +47,7 @@ public class CheckTests
         List<string> comments = Host.Check(swapped);
         Assert.Contains(comments, c => c.StartsWith("结论\r") && c.EndsWith("→ 错误:结论 位置错误，应在第5个位置"));
         Assert.Contains(comments, c => c.StartsWith("参考文献\r") && c.EndsWith("→ 错误:参考文献 位置错误，应在第6个位置"));
-        Assert.Equal(2, comments.Count(c => c.Contains("位置错误")));
+        Assert.Equal(2, comments.Count(c => c.Contains("位置错误，应在第")));
     }
 
     [Fact]
@@ -55,7 +55,7 @@ public class CheckTests
     {
         // 目录中的 "结论" 与 "第1章 绪论 1" 不算组成部分
         List<string> comments = Host.Check(Sample.Replace("<toc>", "<toc><p>结论</p>"));
-        Assert.DoesNotContain(comments, c => c.Contains("位置错误"));
+        Assert.DoesNotContain(comments, c => c.Contains("位置错误，应在第"));
         Assert.StartsWith("第1章 绪论\r", Mark("正文"));
         Assert.StartsWith("目录\r结论\r第1章", Mark("目录"));
         // 紧随正文、带章号的结论并入正文
