@@ -182,7 +182,8 @@ namespace Microsoft.Office.Interop.Word
         public Info Information => new Info { R = this };
         public dynamic get_Information(WdInformation Type) =>
             Type == WdInformation.wdActiveEndPageNumber || Type == WdInformation.wdActiveEndAdjustedPageNumber
-                ? S.D.Page(S.Sec != null ? S.Sec.Start : Math.Max(Start, End - 1)) : (object)null;
+                ? S.D.Page(S.Sec != null ? S.Sec.Start : Math.Max(Start, End - 1))
+            : Type == WdInformation.wdNumberOfPagesInDocument ? S.D.Page(S.D.Main.Len - 1) : (object)null;
         public class Info
         {
             internal Range R;
