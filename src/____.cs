@@ -475,19 +475,88 @@ namespace 格式帮
             }
         }
 
+        /// <summary>
+        /// 空白页检测：没有任何有文字、表格或图片的段落在其上结束的页即为空白页
+        /// </summary>
         public static void PageEmptyCheck()
         {
-            throw new NotImplementedException("issue: Page check");
+            int pageCount = GlobalVariable._range.Information[WdInformation.wdNumberOfPagesInDocument];
+            //每页上结束的第一个段落（没有段落结束的页取其后的第一个段落），用来加批注
+            Range[] pageRanges = new Range[pageCount + 1];
+            bool[] hasContent = new bool[pageCount + 1];
+            //每个段落进度条滚动一步，空白页检测共占classRunTimePercent
+            classRunMaxStep = GlobalVariable._document.Paragraphs.Count;
+            foreach (Paragraph p in GlobalVariable._document.Paragraphs)
+            {
+                SystemOperator.UpdateProgress("页面检查", classRunTimePercent / classRunMaxStep);
+                int page = p.Range.Information[WdInformation.wdActiveEndPageNumber];
+                for (int i = page; i > 0 && pageRanges[i] == null; i--) pageRanges[i] = p.Range;
+                if (GlobalFunction.GetFullTextTrimAll(p).Length != 0 || GlobalFunction.IsTableOrPic(p))
+                {
+                    hasContent[page] = true;
+                }
+            }
+            for (int page = 1; page <= pageCount; page++)
+            {
+                if (!hasContent[page])
+                {
+                    SystemOperator.AddComment(pageRanges[page], "错误:第" + page + "页为空白页，请删除\n");
+                    GlobalVariable.pageErrorCount++;
+                }
+            }
         }
 
+        /// <summary>
+        /// 页眉检测：每节的页眉段落样式和页眉图片，一节的问题合为一条批注加在该节开头
+        /// </summary>
         public static void CheckHeader()
         {
-            throw new NotImplementedException("issue: Page check");
+            foreach (Section execSection in GlobalVariable._document.Sections)
+            {
+                string errorContent = "";
+                Range headerRange = execSection.Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
+                Range commentRange = execSection.Range.Paragraphs.First.Range;
+                foreach (Paragraph p in headerRange.Paragraphs)
+                {
+                    if (GlobalFunction.GetFullTextTrimAll(p).Length != 0)
+                    {
+                        errorContent += StyleChecker.ParagraphStyleCheck(headerStyle, p);
+                        errorContent += StyleChecker.RangeStyleCheck(headerStyle, p.Range);
+                    }
+                }
+                CheckHeaderPicture(headerRange, commentRange);
+                if (errorContent != "")
+                {
+                    SystemOperator.AddComment(commentRange, "页眉:\n" + errorContent);
+                    GlobalVariable.pageErrorCount++;
+                }
+            }
         }
 
+        /// <summary>
+        /// 页脚检测：每节的页脚须为模板形式的页码，段落样式同页脚样式，一节的问题合为一条批注加在该节开头
+        /// </summary>
         public static void CheckFooter()
         {
-            throw new NotImplementedException("issue: Page check");
+            foreach (Section execSection in GlobalVariable._document.Sections)
+            {
+                string errorContent = "";
+                Range footerRange = execSection.Footers[WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
+                if (!System.Text.RegularExpressions.Regex.IsMatch(footerRange.Text.Trim(), GlobalVariable.patternFooter))
+                {
+                    errorContent += "错误:页脚应为页码，形如" + GlobalVariable.patternFooterPrefix + "1" + GlobalVariable.patternFooterSuffix + "\n";
+                }
+                foreach (Paragraph p in footerRange.Paragraphs)
+                {
+                    errorContent += StyleChecker.ParagraphStyleCheck(footerStyle, p);
+                    errorContent += StyleChecker.RangeStyleCheck(footerStyle, p.Range);
+                }
+                if (errorContent != "")
+                {
+                    SystemOperator.AddComment(execSection.Range.Paragraphs.First.Range, "页脚:\n" + errorContent);
+                    GlobalVariable.pageErrorCount++;
+                }
+            }
         }
     }
 
