@@ -48,12 +48,120 @@ namespace 格式帮
         
         public static void EachRefCheck()
         {
-            throw new NotImplementedException("issue: Reference check");
+            foreach (Bookmark mark in GlobalVariable._document.Bookmarks)
+            {
+                if (mark.Name != "参考文献") continue;
+                Paragraphs paragraphs = mark.Range.Paragraphs;
+                classRunMaxStep = paragraphs.Count;
+                //第1段是标题，其后每个非空段是一条参考文献
+                for (int i = 2; i <= paragraphs.Count; i++)
+                {
+                    SystemOperator.UpdateProgress("参考文献检查", classRunTimePercent / classRunMaxStep);
+                    Paragraph p = paragraphs[i];
+                    if (GlobalFunction.GetFullTextTrimAll(p).Length == 0) continue;
+                    string reference = p.Range.Text;
+                    int refNum = refNumList.Count + 1;
+                    string res = SeqCheck(reference, p.Range, p.Range.ListFormat.ListString.Length, ref refNum);
+                    //去掉手写序号、段末句号和段落标记，只留著录内容
+                    string content = Regex.Replace(reference, @"^\s*(\" + GlobalVariable.patternReferencePreFix + @"\d+\" + GlobalVariable.patternReferenceSuffix + @")?\s*|\.?\s*$", "");
+                    res += RepeatRefCheck(content, refNum);
+                    res += FullPunctuationCheck(content);
+                    res += HalfPunctuationCheck(content);
+                    //全角符号已报过错，还原成半角后再按文献类型检查
+                    content = Regex.Replace(Full_HalfReplace(content), @"\.$", "");
+                    Match typeMark = Regex.Match(content, @"\[([JDMCAGPNRSZ]|[A-Z]+/OL)\]");
+                    if (!typeMark.Success)
+                        res += "错误:未找到文献类型标识，如[J]、[M]、[D]、[EB/OL]，请检查\n";
+                    else
+                    {
+                        string type = typeMark.Groups[1].Value.Replace("/OL", "");
+                        string front = content.Substring(0, typeMark.Index).Trim();
+                        string back = Regex.Replace(content.Substring(typeMark.Index + typeMark.Length), @"^\.?\s*", "");
+                        //'//'(网址中的'://'除外)表示析出文献，前后分别是析出文献和原文献
+                        bool isSeparate = Regex.IsMatch(content, "(?<!:)//");
+                        if (isSeparate)
+                        {
+                            string[] parts = Regex.Split(content.Remove(typeMark.Index, typeMark.Length), @"\s*(?<!:)//\s*");
+                            front = parts[0];
+                            back = parts[1];
+                        }
+                        if (typeMark.Value.EndsWith("/OL]"))
+                            res += ElectronicCheck(front, back, type, isSeparate);
+                        else
+                        {
+                            switch (type)
+                            {
+                                case "J":
+                                    res += JournalCheck(front, back);
+                                    break;
+                                case "D":
+                                    res += DissertationCheck(front, back);
+                                    break;
+                                case "M":
+                                    res += MCAG_Check(front, back, "图书", isSeparate);
+                                    break;
+                                case "C":
+                                    res += MCAG_Check(front, back, "论文集", isSeparate);
+                                    break;
+                                case "A":
+                                    res += MCAG_Check(front, back, "档案", isSeparate);
+                                    break;
+                                case "G":
+                                    res += MCAG_Check(front, back, "汇编", isSeparate);
+                                    break;
+                                case "P":
+                                    res += PatentCheck(front, back);
+                                    break;
+                                case "N":
+                                    res += NewspaperCheck(front, back);
+                                    break;
+                                case "R":
+                                    res += ReportCheck(front, back);
+                                    break;
+                                case "S":
+                                    res += StandardCheck(front, back);
+                                    break;
+                                case "Z":
+                                    res += "其它类型文献[Z]请自行检查\n";
+                                    break;
+                            }
+                        }
+                    }
+                    if (res.Length > 0)
+                    {
+                        GlobalVariable.referenceErrorCount += Regex.Matches(res, "错误:").Count;
+                        SystemOperator.AddComment(p.Range, res);
+                    }
+                }
+            }
         }
 
         public static void PriorityCheck()
         {
-            throw new NotImplementedException("issue: Reference check");
+            //只检查参考文献之前的正文引用
+            int refStart = GlobalVariable._range.End;
+            foreach (Bookmark mark in GlobalVariable._document.Bookmarks)
+                if (mark.Name == "参考文献") refStart = mark.Range.Start;
+            int curMax = 0;
+            foreach (Paragraph p in GlobalVariable._document.Range(0, refStart).Paragraphs)
+            {
+                string paragraphErrorMsg = "";
+                string res = "";
+                //[1]、[2,3]、[4-6]及【】形式的引用
+                foreach (Match m in Regex.Matches(p.Range.Text, @"[\[【]-?\d[\d\s,，-]*[\]】]"))
+                {
+                    if (IsMathRange(m.Value)) continue;
+                    string msg = IllegalRefNum(m.Value, ref curMax, ref paragraphErrorMsg);
+                    res += msg.Length > 0 && !msg.StartsWith("错误") ? "错误:" + msg : msg;
+                }
+                if (paragraphErrorMsg.Length > 0)
+                    res = "错误:序号" + paragraphErrorMsg.TrimEnd(',') + "的参考文献首次引用顺序不对，参考文献应按在正文中首次引用的先后顺序编号\n" + res;
+                if (res.Length > 0)
+                {
+                    GlobalVariable.referenceErrorCount += Regex.Matches(res, "错误:").Count;
+                    SystemOperator.AddComment(p.Range, res);
+                }
+            }
         }
 
         //====参考文献检查
