@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
@@ -45,7 +46,8 @@ namespace 格式帮
 
         private void OK_Click(object sender, EventArgs e)
         {
-            Process.Start(url);
+            try { Process.Start(url); }
+            catch (Win32Exception) { Process.Start("xdg-open", url); }
             this.Close();
         }
     }

@@ -61,7 +61,7 @@ static class Host
         ((Button)Field(form, "LogOn")).PerformClick();
     }
 
-    /// <summary>Starts answering dialogs: message boxes get Reply, the update prompt is closed, other forms go to Drive.</summary>
+    /// <summary>Starts answering dialogs: message boxes get Reply, the update prompt has 前往更新 pressed, other forms go to Drive.</summary>
     public static void Answer()
     {
         Dialogs.Clear();
@@ -77,7 +77,7 @@ static class Host
             if (form.GetType().DeclaringType == typeof(MessageBox))
                 form.DialogResult = Reply;
             else if (form is MessageBoxForForChk)
-                form.Close();
+                form.Controls.OfType<Button>().Single().PerformClick();
             else
                 form.BeginInvoke(new Action(() => { Drive(form); if (!form.IsDisposed) form.Close(); }));
         };

@@ -1,6 +1,9 @@
 using System;
 using System.Configuration;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using Xunit;
 using 格式帮;
 
@@ -67,11 +70,17 @@ public class ServerTests
         Host.Fresh();
         SQliteOperator.SqlExec("update version set c_TemplateID = 'T3'");
         Host.Drive = form => { };
+        string opened = Path.GetTempFileName(), browser = opened + ".sh";
+        File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+        Process.Start("chmod", "+x " + browser).WaitForExit();
+        Environment.SetEnvironmentVariable("BROWSER", browser);
 
         Row("2.0.0", 2);
         Assert.False(GlobalFunction.UseInit());
         Assert.Equal("格式帮: 检测到新版本,是否前往更新？ 前往更新 http://127.0.0.1:8001/packages/?name=T3.zip", Host.Dialogs[0]);
         Assert.Contains("请先登录", Host.Dialogs[1]);
+        for (int i = 0; i < 100 && File.ReadAllText(opened) == ""; i++) Thread.Sleep(100);
+        Assert.Equal("http://127.0.0.1:8001/packages/?name=T3.zip\n", File.ReadAllText(opened));
 
         Host.Dialogs.Clear();
         Row("2.0.0", 3);

@@ -7,6 +7,7 @@ command -v mono >/dev/null || need+=(mono-devel)
 command -v xvfb-run >/dev/null || need+=(xvfb xauth)
 command -v mariadbd >/dev/null || need+=(mariadb-server)
 command -v gcc >/dev/null || need+=(gcc)
+command -v xdg-open >/dev/null || need+=(xdg-utils)
 if [ ${#need[@]} -gt 0 ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
 fi
