@@ -130,10 +130,8 @@ namespace 格式帮
                 int chapterNum = GlobalFunction.IsChapterTitle(paragraph, text);
                 if (chapterNum != -1)
                 {
-                    // The key checked is the chapter number but the key added is the paragraph
-                    // start. Duplicate starts cannot occur, so a repeated chapter number is still
-                    // recorded.
-                    if(!chapters.ContainsKey(chapterNum))
+                    // Keyed by the paragraph start; a repeated chapter number is recorded once.
+                    if(!chapters.ContainsValue(chapterNum))
                         chapters.Add(paragraph.Range.Start, chapterNum);
                 }
                 for (int i = 0; i < components.Count; i++)
