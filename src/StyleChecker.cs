@@ -960,9 +960,7 @@ namespace 格式帮
                     currSeq += ".";
                 }
                 currSeq += GlobalVariable.Title[level].ToString();
-                // Substring throws when the heading text is shorter than the expected number, and
-                // nothing here catches it.
-                if (fullText.Substring(0, currSeq.Length) != currSeq)
+                if (!fullText.StartsWith(currSeq, StringComparison.Ordinal))
                 {
                     comment = "错误:节序号错误，应为“" + GlobalVariable.patternTitlePrefix[level] + currSeq +
                         System.Text.RegularExpressions.Regex.Replace(GlobalVariable.patternTitleSuffix[level], @"\s+", "") +

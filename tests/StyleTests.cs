@@ -74,6 +74,16 @@ public class StyleTests
     }
 
     [Fact]
+    public void ASectionNumberShorterThanTheExpectedOne()
+    {
+        string h = "<p OutlineLevel=\"wdOutlineLevel1\" Alignment=\"wdAlignParagraphCenter\" Font.NameFarEast=\"黑体\" Font.Size=\"16\">";
+        string s = "<p OutlineLevel=\"wdOutlineLevel2\" Alignment=\"wdAlignParagraphLeft\" Font.NameFarEast=\"黑体\" Font.Size=\"14\">";
+        List<string> comments = Style(Host.Doc(string.Concat(Enumerable.Range(1, 10).Select(i => h + "第" + i + "章 内容</p>"))
+            + string.Concat(Enumerable.Range(1, 9).Select(i => s + "10." + i + " 内容</p>")) + s + "1.1 a</p>"));
+        Assert.Contains("1.1 a → 错误:节序号错误，应为“10.10”，请更正。如误报，请核实上一条标题写法是否有错误\n", comments);
+    }
+
+    [Fact]
     public void MainBodyTextAndAYearThatIsNoSectionNumber()
     {
         Assert.Equal("错误:检测到正文部分段落开头有空格，请用首行缩进代替\n", At("卷积神经网络由"));
