@@ -254,12 +254,13 @@ namespace 格式帮
             // Word gives a comment the author Application.UserName: the check's comments carry the plug-in's name.
             string userName = GlobalVariable._wordApplication.UserName;
             GlobalVariable._wordApplication.UserName = GlobalVariable.PluginName;
+            float step = (100 - GlobalVariable.completion) / GlobalVariable.comments.Count;
             foreach (Tuple<Range, string> tp in GlobalVariable.comments)
             {
                 try
                 {
                     //添加文章注释信息
-                    SystemOperator.UpdateProgress("检查结果写入", (100 - GlobalVariable.completion) / GlobalVariable.comments.Count);
+                    SystemOperator.UpdateProgress("检查结果写入", step);
                     GlobalVariable._document.Comments.Add(tp.Item1, tp.Item2);
                     if (Regex.IsMatch(tp.Item2, @"^错误")) errCount++;
                     if (Regex.IsMatch(tp.Item2, @"^提醒")) GlobalVariable.remindCount++;
