@@ -59,7 +59,7 @@ namespace 格式帮
                 command.Parameters.AddWithValue("@password", newpasswdtext.Text);
                 command.Parameters.AddWithValue("@userid", userid);
 
-                command.ExecuteReader();
+                command.ExecuteNonQuery();
                 MessageBox.Show("修改成功，重新登录后即可使用！");
                 this.Close();
             }
