@@ -312,7 +312,7 @@ namespace 格式帮
         {
             //多位数：12、十一、二十三
             int number;
-            if (int.TryParse(digit, out number)) return number;
+            if (digit.Length > 1 && int.TryParse(digit, out number)) return number;
             int ten = digit.IndexOf('十');
             if (digit.Length > 1 && ten != -1)
                 return (ten == 0 ? 1 : StringToDigit(digit.Substring(0, ten))) * 10 + StringToDigit(digit.Substring(ten + 1));
