@@ -487,7 +487,7 @@ namespace 格式帮
                     foreach (Match item in mChars)
                     {
                         //item内有a),b),c)用于判断是否是一个图，
-                        char validate = (char)((int)'a' + numSubTitle);
+                        char validate = (char)('a' + numSubTitle);
 
                         if (item.Value == validate.ToString())
                         {
@@ -624,7 +624,7 @@ namespace 格式帮
             MatchCollection mChars = Regex.Matches(text, subTitleFormatChecker);
             foreach (Match item in mChars)
             {
-                char validate = (char)((int)'a' + numSubTitle);
+                char validate = (char)('a' + numSubTitle);
                 if (item.Value == validate.ToString())
                 {
                     numSubTitle++;

@@ -36,8 +36,8 @@ namespace 格式帮
                     string[] wordLimit = dr["c_WordLimit"].ToString().Split(',');
                     if(wordLimit.Length >1)
                     {
-                        int wordLimitMin = int.Parse(wordLimit[0].ToString());
-                        int wordLimitMax = int.Parse(wordLimit[1].ToString());
+                        int wordLimitMin = int.Parse(wordLimit[0]);
+                        int wordLimitMax = int.Parse(wordLimit[1]);
                         if (currentWordCount < wordLimitMin || currentWordCount > wordLimitMax) SystemOperator.AddComment(b.Range.Paragraphs.First.Range, "提醒:" + b.Name + "字数应介于" + wordLimitMin + "到" + wordLimitMax + "之间,当前字数" + currentWordCount + "\n");
                     }
                     else

@@ -746,7 +746,7 @@ namespace 格式帮
             // can still apply.
             foreach (Microsoft.Office.Interop.Word.WdColor cur in System.Enum.GetValues(typeof(Microsoft.Office.Interop.Word.WdColor)))
             {
-                if ((int)range.Font.Color == (int)cur)
+                if (range.Font.Color == cur)
                 {
                     foundInList = true;
                     break;

@@ -54,15 +54,15 @@ namespace 格式帮
             {
                 foreach (Row row in table.Rows)
                 {
-                    if ((int)row.Borders[WdBorderType.wdBorderTop].LineStyle != (int)WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderTop].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
+                    if (row.Borders[WdBorderType.wdBorderTop].LineStyle != WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderTop].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
                         isLegalTable = true;
-                    if ((int)row.Borders[WdBorderType.wdBorderBottom].LineStyle != (int)WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderBottom].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
+                    if (row.Borders[WdBorderType.wdBorderBottom].LineStyle != WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderBottom].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
                         isLegalTable = true;
-                    if ((int)row.Borders[WdBorderType.wdBorderLeft].LineStyle != (int)WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderLeft].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
+                    if (row.Borders[WdBorderType.wdBorderLeft].LineStyle != WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderLeft].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
                         isLegalTable = true;
-                    if ((int)row.Borders[WdBorderType.wdBorderRight].LineStyle != (int)WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderRight].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
+                    if (row.Borders[WdBorderType.wdBorderRight].LineStyle != WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderRight].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
                         isLegalTable = true;
-                    if ((int)row.Borders[WdBorderType.wdBorderVertical].LineStyle != (int)WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderVertical].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
+                    if (row.Borders[WdBorderType.wdBorderVertical].LineStyle != WdLineStyle.wdLineStyleNone && row.Borders[WdBorderType.wdBorderVertical].LineStyle != (WdLineStyle)WdConstants.wdUndefined)
                         isLegalTable = true;
                     if (isLegalTable) break;
                 }
