@@ -898,12 +898,11 @@ namespace 格式帮
         }
         public static string Full_HalfReplace(string reference)
         {
-            // The two arrays are paired by index and hold 16 entries each. The loop bound must
-            // change whenever either array does.
+            // The two arrays are paired by index and must stay the same length.
             char[] SourceChar = new char[] { '·','！','【','】','（','）','“','”','‘','’','；','：','。','．','，','、' };
             // Both curly double quotes map to '"', and both curly single quotes map to '\''.
             char[] TargetChar = new char[] { '`','!','[',']','(',')','"','"','\'','\'',';',':','.','.',',','\\' };
-            for(int i=0;i<16;i++)
+            for(int i=0;i<SourceChar.Length;i++)
             {
                 reference = reference.Replace(SourceChar[i], TargetChar[i]);
             }

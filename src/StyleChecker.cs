@@ -634,7 +634,7 @@ namespace 格式帮
                 {
                     fontHint += "错误:字体倾斜设置不对 ";
                     GlobalVariable.styleErrorCount++;
-                    if (range.Italic == 9999999)
+                    if (range.Italic == (int)Microsoft.Office.Interop.Word.WdConstants.wdUndefined)
                     {
                         fontHint += "此段字体设置了混合倾斜\n";
                     }
@@ -651,7 +651,7 @@ namespace 格式帮
                 {
                     fontHint += "错误:字体加粗不对 ";
                     GlobalVariable.styleErrorCount++;
-                    if (range.Bold == 9999999)
+                    if (range.Bold == (int)Microsoft.Office.Interop.Word.WdConstants.wdUndefined)
                     {
                         fontHint += "错误:此段字体设置了混合加粗\n";
                     }
@@ -669,7 +669,7 @@ namespace 格式帮
                 {
                     fontHint += "错误:字体删除线设置不对 ";
                     GlobalVariable.styleErrorCount++;
-                    if (range.Font.StrikeThrough == 9999999)
+                    if (range.Font.StrikeThrough == (int)Microsoft.Office.Interop.Word.WdConstants.wdUndefined)
                     {
                         fontHint += "错误:此段字体设置了混合删除线\n";
                     }
@@ -686,7 +686,7 @@ namespace 格式帮
                 {
                     fontHint += "错误:字体删除线设置不对 ";
                     GlobalVariable.styleErrorCount++;
-                    if (range.Font.DoubleStrikeThrough == 9999999)
+                    if (range.Font.DoubleStrikeThrough == (int)Microsoft.Office.Interop.Word.WdConstants.wdUndefined)
                     {
                         fontHint += "错误:此段字体设置了混合删除线\n";
                     }
@@ -711,7 +711,7 @@ namespace 格式帮
                 {
                     fontHint += "错误:字体隐藏设置不对 ";
                     GlobalVariable.styleErrorCount++;
-                    if (range.Font.Hidden == 9999999)
+                    if (range.Font.Hidden == (int)Microsoft.Office.Interop.Word.WdConstants.wdUndefined)
                     {
                         fontHint += "错误:此段字体设置了混合隐藏\n";
                     }
@@ -761,7 +761,7 @@ namespace 格式帮
             }
             // Word reports 9999999 for a property that differs across the range, so this is a
             // reminder and is not counted as an error.
-            if (range.Font.Color == (Microsoft.Office.Interop.Word.WdColor)9999999)
+            if (range.Font.Color == (Microsoft.Office.Interop.Word.WdColor)Microsoft.Office.Interop.Word.WdConstants.wdUndefined)
             {
                 fontColorHint += "提醒:此段字体颜色设置了混合颜色，若误判，请忽略此信息或全选此段并使用菜单栏的\"字体\"调整成正确颜色\n";
             }
