@@ -1012,7 +1012,6 @@ namespace 格式帮
             List<Microsoft.Office.Interop.Word.OMath> oMaths = new List<Microsoft.Office.Interop.Word.OMath>();
             foreach (Microsoft.Office.Interop.Word.OMath oMath in p.Range.OMaths) { oMaths.Add(oMath); }
             string trimedText = p.Range.Text;
-            var st = p.Range.OMaths;
             // 排个序，规避删除尾部产生的字数变化影响前面待删除的内容范围
             oMaths.Sort((a, b) => a.Range.Start < b.Range.Start ? 1 : a.Range.Start > b.Range.Start ? -1 : 0);
             try

@@ -98,7 +98,7 @@ namespace 格式帮
                     {
                         // A conclusion may carry its own chapter prefix, as in 第五章结论, and still
                         // match.
-                        keyWordsPattern = "^(第[0-9一二三四五六七八九十]+章)?" + keyWordsPattern + "$"; ;
+                        keyWordsPattern = "^(第[0-9一二三四五六七八九十]+章)?" + keyWordsPattern + "$";
                     }
                     else
                     {
