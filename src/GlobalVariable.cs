@@ -108,7 +108,7 @@ namespace 格式帮
         public static string patternFooterPrefix = "";
         public static string patternFooterSuffix = "";
         //参考文献正则表达式
-        public static string patternReferencePreFix = "[";
+        public static string patternReferencePrefix = "[";
         public static string patternReferenceSuffix = "]";
         /// <summary>
         /// Built once from the default "[" and "]" when the class loads; LoadPattern rebuilds it
@@ -116,7 +116,7 @@ namespace 格式帮
         /// single punctuation characters. With "[" and "]" it matches the 12 in "[12]", and the
         /// lookarounds keep the brackets out of the match.
         /// </summary>
-        public static string patternReference =@"(?<=\" + patternReferencePreFix + @")([1-9][0-9]*?)(?=\" + patternReferenceSuffix + @")";
+        public static string patternReference =@"(?<=\" + patternReferencePrefix + @")([1-9][0-9]*?)(?=\" + patternReferenceSuffix + @")";
         public static string referenceSeqNo = "wdListNumberStyleArabic";
 
         /// int、bool、用于判断的变量
@@ -315,10 +315,10 @@ namespace 格式帮
 
 
             /// 参考文献
-            patternReferencePreFix = SQliteOperator.getElement(table_style.Select("c_StyleName='参考文献' and c_Level='-1'")[0], "c_SQNPrefix", "[");
+            patternReferencePrefix = SQliteOperator.getElement(table_style.Select("c_StyleName='参考文献' and c_Level='-1'")[0], "c_SQNPrefix", "[");
             patternReferenceSuffix = SQliteOperator.getElement(table_style.Select("c_StyleName='参考文献' and c_Level='-1'")[0], "c_SQNSuffix", "]");
             referenceSeqNo = SQliteOperator.getElement(table_style.Select("c_StyleName='参考文献' and c_Level='-1'")[0], "c_SQNo", "wdListNumberStyleArabic");
-            patternReference = @"(?<=\" + patternReferencePreFix + @")([1-9][0-9]*?)(?=\" + patternReferenceSuffix + @")";
+            patternReference = @"(?<=\" + patternReferencePrefix + @")([1-9][0-9]*?)(?=\" + patternReferenceSuffix + @")";
         }
     }
 }

@@ -341,13 +341,13 @@ namespace 格式帮
         {
             int tempChapter = 0;
             //找出当前图所在的章号
-            foreach (int keys in SystemOperator.chapters.Keys)
+            foreach (int key in SystemOperator.chapters.Keys)
             {
-                if (range.Start <= keys)
+                if (range.Start <= key)
                 {
                     break;
                 }
-                tempChapter = SystemOperator.chapters[keys];
+                tempChapter = SystemOperator.chapters[key];
             }
             //找出当前图在该章下的序号
             if (tempChapter != chapter)
@@ -419,8 +419,8 @@ namespace 格式帮
         {
             string errorMsg = "";
             //判断是否跨页
-            var tempPN = range.get_Information(WdInformation.wdActiveEndPageNumber);
-            if (tempPN != lastPicPageNum || tempPN != firstPicPageNum)
+            var pageNum = range.get_Information(WdInformation.wdActiveEndPageNumber);
+            if (pageNum != lastPicPageNum || pageNum != firstPicPageNum)
             {
                 errorMsg = "错误:图题与图不能跨页，请检查\n";
                 SystemOperator.AddComment(range, errorMsg);
@@ -443,8 +443,8 @@ namespace 格式帮
             int tempSubTitleNum = numSubTitle;
             string errorMsg = "";
             //判断是否跨页 //多行文本可能有跨页问题 单行文本不存在跨页情况
-            bool isPageSame = r.Range.get_Information(WdInformation.wdActiveEndPageNumber) != lastPicPageNum;
-            if (numPic != 0 && isPageSame)
+            bool isPageChanged = r.Range.get_Information(WdInformation.wdActiveEndPageNumber) != lastPicPageNum;
+            if (numPic != 0 && isPageChanged)
             {
                 errorMsg = "错误:请检查此处图片和图题是否跨页\n";
                 GlobalVariable.pictureErrorCount++;

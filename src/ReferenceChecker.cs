@@ -63,7 +63,7 @@ namespace 格式帮
                     int refNum = refNumList.Count + 1;
                     string res = SeqCheck(reference, p.Range, p.Range.ListFormat.ListString.Length, ref refNum);
                     //去掉手写序号、段末句号和段落标记，只留著录内容
-                    string content = Regex.Replace(reference, @"^\s*(\" + GlobalVariable.patternReferencePreFix + @"\d+\" + GlobalVariable.patternReferenceSuffix + @")?\s*|\.?\s*$", "");
+                    string content = Regex.Replace(reference, @"^\s*(\" + GlobalVariable.patternReferencePrefix + @"\d+\" + GlobalVariable.patternReferenceSuffix + @")?\s*|\.?\s*$", "");
                     res += RepeatRefCheck(content, refNum);
                     res += FullPunctuationCheck(content);
                     res += HalfPunctuationCheck(content);
@@ -286,9 +286,9 @@ namespace 格式帮
                 // Only list level 1 is compared with the required numbering style.
                 if (range.ListFormat.ListTemplate.ListLevels[1].NumberStyle.ToString() != GlobalVariable.referenceSeqNo)
                     res += "错误:自动序号样式有误，请改为" + GlobalFunction.NumberStyleToPlainText(GlobalVariable.referenceSeqNo) + "\n";
-                curSeq = RegexMatch(range.ListFormat.ListString, @"\" + GlobalVariable.patternReferencePreFix + ".*" + @"\" + GlobalVariable.patternReferenceSuffix);
+                curSeq = RegexMatch(range.ListFormat.ListString, @"\" + GlobalVariable.patternReferencePrefix + ".*" + @"\" + GlobalVariable.patternReferenceSuffix);
                 if (curSeq.Length == 0)
-                    res += "错误:序号有误，请检查序号是否存在或格式出错,应写为" + GlobalVariable.patternReferencePreFix + "数字" + GlobalVariable.patternReferenceSuffix + "\n";
+                    res += "错误:序号有误，请检查序号是否存在或格式出错,应写为" + GlobalVariable.patternReferencePrefix + "数字" + GlobalVariable.patternReferenceSuffix + "\n";
             }
             else
             {
@@ -303,7 +303,7 @@ namespace 格式帮
                         res += "错误:序号顺序不对，请检查，若判断有误，请检查前面的段末标记也就是回车符是否使用正确\n";
                 }
                 else
-                    res += "错误:序号有误，请检查序号是否存在或格式出错,应写为" + GlobalVariable.patternReferencePreFix + "数字" + GlobalVariable.patternReferenceSuffix + "\n";
+                    res += "错误:序号有误，请检查序号是否存在或格式出错,应写为" + GlobalVariable.patternReferencePrefix + "数字" + GlobalVariable.patternReferenceSuffix + "\n";
             }
             // The position is appended even when the number is wrong or missing, so refNumList
             // stays 1..n and later paragraphs are still compared against their true position.

@@ -24,12 +24,12 @@ namespace 格式帮
                 if (b.Name == "参考文献") continue;
                 try
                 {
-                    string componentName = b.Range.Text;
+                    string componentText = b.Range.Text;
                     DataRow dr = GlobalVariable.table_component.Select("c_ComponentName ='" + b.Name + "'")[0];
-                    string OnlyChinese = Regex.Replace(componentName, "[^\u4e00-\u9fa5·！￥（）：；“”‘’【】、《》，。]", "");
-                    componentName = Regex.Replace(componentName, "[^\x21-\x2E\x30-\x7D]", " ");
+                    string OnlyChinese = Regex.Replace(componentText, "[^\u4e00-\u9fa5·！￥（）：；“”‘’【】、《》，。]", "");
+                    componentText = Regex.Replace(componentText, "[^\x21-\x2E\x30-\x7D]", " ");
                     char[] charSeparators = new char[] { ' ' };
-                    String[] result = componentName.Split(charSeparators, StringSplitOptions.RemoveEmptyEntries);
+                    String[] result = componentText.Split(charSeparators, StringSplitOptions.RemoveEmptyEntries);
                     int currentWordCount = OnlyChinese.Length + result.Length;
                     if (b.Name == "正文") GlobalVariable.WordCount = currentWordCount;
                     if (Convert.IsDBNull(dr["c_WordLimit"])) continue;

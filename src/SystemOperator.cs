@@ -38,12 +38,12 @@ namespace 格式帮
             //部分组件定位
             ComponentLocate();
             //检查是否缺少组件
-            bool b = CheckLostComponent();
+            bool isLostComponent = CheckLostComponent();
             //检查组件顺序
             CheckComponentSequence();
             //添加书签
             AddBookMarks();
-            return b;
+            return isLostComponent;
         }
         //删除全部书签
         public static void DeleteAllBookmarks()
@@ -83,16 +83,16 @@ namespace 格式帮
                     // pattern is not anchored at the end.
                     if (componentName == "正文")
                     {
-                        string pattern1 = "";
-                        string pattern2 = "";
-                        string[] temp = Regex.Split(keyWordsPattern, "[0-9一二三四五六七八九十]+");
-                        if (temp.Length == 1) pattern2 = temp[0];
-                        if (temp.Length == 2)
+                        string keyWordPrefix = "";
+                        string keyWordSuffix = "";
+                        string[] keyWordParts = Regex.Split(keyWordsPattern, "[0-9一二三四五六七八九十]+");
+                        if (keyWordParts.Length == 1) keyWordSuffix = keyWordParts[0];
+                        if (keyWordParts.Length == 2)
                         {
-                            pattern1 = temp[0];
-                            pattern2 = temp[1];
+                            keyWordPrefix = keyWordParts[0];
+                            keyWordSuffix = keyWordParts[1];
                         }
-                        keyWordsPattern = "^" + pattern1 + "[0-9一二三四五六七八九十]+" + pattern2;
+                        keyWordsPattern = "^" + keyWordPrefix + "[0-9一二三四五六七八九十]+" + keyWordSuffix;
                     }
                     else if (componentName == "结论")
                     {
@@ -169,7 +169,7 @@ namespace 格式帮
         public static bool CheckLostComponent()
         {
             //缺少组件报错,添加批注
-            Range start1 = GlobalVariable._range.Paragraphs.First.Range;
+            Range firstParagraphRange = GlobalVariable._range.Paragraphs.First.Range;
             bool isLostComponent = false;
             foreach (Component component in components)
             {
@@ -177,7 +177,7 @@ namespace 格式帮
                 if (component.rangeStart == -1 && component.isRequired)
                 {
                     isLostComponent = true;
-                    AddComment(start1, comment);
+                    AddComment(firstParagraphRange, comment);
                 }
             }
             return isLostComponent;
@@ -208,8 +208,8 @@ namespace 格式帮
                 {
                     Component component = disSequence[comparedSequence - 1].Item1;
                     string comment = "错误:" + component.componentName + " 位置错误，应在第" + comparedSequence.ToString() + "个位置";
-                    Range start2 = GlobalVariable._document.Range(component.rangeStart, component.rangeEnd);
-                    AddComment(start2, comment);
+                    Range componentRange = GlobalVariable._document.Range(component.rangeStart, component.rangeEnd);
+                    AddComment(componentRange, comment);
                 }
                 comparedSequence++;
             }
@@ -218,19 +218,19 @@ namespace 格式帮
         public static void AddBookMarks()
         {
             //删除正文和结论之间的多余空格 将结论保存在正文内
-            int index1 = -1, index2 = -1;
+            int mainBodyIndex = -1, conclusionIndex = -1;
             //添加书签
             for (int i = 0; i < components.Count; i++)
-            { if (components[i].componentName == "正文") index1 = i; if (components[i].componentName == "结论") index2 = i; }
+            { if (components[i].componentName == "正文") mainBodyIndex = i; if (components[i].componentName == "结论") conclusionIndex = i; }
             // When 结论 follows 正文 directly and starts with a chapter heading, the conclusion is a
             // numbered chapter. It is merged into 正文 so that one bookmark covers both.
-            if (index1 != -1 && index2 != -1 && components[index1].rangeEnd + 1 == components[index2].rangeStart)
+            if (mainBodyIndex != -1 && conclusionIndex != -1 && components[mainBodyIndex].rangeEnd + 1 == components[conclusionIndex].rangeStart)
             {
-                Paragraph paragraph = GlobalVariable._document.Range(components[index2].rangeStart, components[index2].rangeEnd).Paragraphs.First;
+                Paragraph paragraph = GlobalVariable._document.Range(components[conclusionIndex].rangeStart, components[conclusionIndex].rangeEnd).Paragraphs.First;
                 while (GlobalFunction.GetFullTextTrimAll(paragraph).Length == 0) paragraph = paragraph.Next();
                 if (Regex.IsMatch(GlobalFunction.GetFullTextTrimAll(paragraph), "^第[0-9一二三四五六七八九十]+章"))
                 {
-                    components[index1].rangeEnd = components[index2].rangeEnd; components.Remove(components[index2]);
+                    components[mainBodyIndex].rangeEnd = components[conclusionIndex].rangeEnd; components.Remove(components[conclusionIndex]);
                 }
             }
             foreach (Component component in components)
@@ -290,50 +290,50 @@ namespace 格式帮
         //清除部分注释
         public static void DeleteComment(bool deletePart)
         {
-            bool flag = true; ArrayList arrayList = new ArrayList();
+            bool onlyPluginComments = true; ArrayList pluginComments = new ArrayList();
             foreach (Microsoft.Office.Interop.Word.Comment comment in GlobalVariable._document.Comments)
             {
                 // Comments whose author contains the plugin name count as the plugin's own. Any
-                // other author makes flag false and triggers the prompt.
-                if (comment.Contact.Name.Contains(GlobalVariable.PluginName)) arrayList.Add(comment);
-                else flag = false;
+                // other author makes onlyPluginComments false and triggers the prompt.
+                if (comment.Contact.Name.Contains(GlobalVariable.PluginName)) pluginComments.Add(comment);
+                else onlyPluginComments = false;
             }
             if (GlobalVariable._document.Comments.Count > 0)
             {
-                if (flag) GlobalVariable._document.DeleteAllComments();
+                if (onlyPluginComments) GlobalVariable._document.DeleteAllComments();
                 else
                 {
                     // With deletePart set there is no Cancel. Yes keeps other users' comments and
                     // deletes only the plugin's; No deletes everything; Cancel leaves all
                     // comments.
                     DialogResult dialogResult = deletePart ? MessageBox.Show("文章中存在其他用户的注释，是否保留这些注释？\n", "清除注释", MessageBoxButtons.YesNo) : MessageBox.Show("文章中存在其他用户的注释，是否保留这些注释？\n", "清除注释", MessageBoxButtons.YesNoCancel);
-                    if (dialogResult == DialogResult.Yes) foreach (object a in arrayList) ((Microsoft.Office.Interop.Word.Comment)a).DeleteRecursively();
+                    if (dialogResult == DialogResult.Yes) foreach (Microsoft.Office.Interop.Word.Comment comment in pluginComments) comment.DeleteRecursively();
                     else if (dialogResult == DialogResult.No) GlobalVariable._document.DeleteAllComments();
                 }
             }
         }
-        public static void UpdateProgress(string phase, float increaseRadio)
+        public static void UpdateProgress(string phase, float increasePercent)
         {
-            GlobalVariable.completion += increaseRadio;
+            GlobalVariable.completion += increasePercent;
             int time = (int)(DateTime.Now - GlobalVariable.programStartTime).TotalSeconds;
             // The status bar is redrawn at most about once per second to limit calls across COM.
             if (time - GlobalVariable.programRunTime >= 1)
             {
                 int complete = (int)GlobalVariable.completion;
-                string x = "[";
+                string bar = "[";
                 for (int i = 0; i < complete / 5; i++)
                 {
-                    x += "▮";
+                    bar += "▮";
                 }
                 // The bar is about 21 cells wide. For example, at 37% it shows 7 filled and 13
                 // dots, because the <= adds one dot.
                 for (int i = 0; i <= (100 - complete) / 5; i++)
                 {
-                    x += "．";
+                    bar += "．";
                 }
-                x += "]";
-                string s = "正在检查" + x + GlobalVariable.completion.ToString("f1") + "%  已用时:" + time + "s";
-                GlobalVariable._wordApplication.StatusBar = s;
+                bar += "]";
+                string status = "正在检查" + bar + GlobalVariable.completion.ToString("f1") + "%  已用时:" + time + "s";
+                GlobalVariable._wordApplication.StatusBar = status;
             }
             GlobalVariable.programRunTime = time;
         }

@@ -90,10 +90,10 @@ namespace 格式帮
             string s = "";
             try
             {
-                string pattern1 = GlobalVariable.patternTableTitle;
-                // Assumes patternTableTitle starts with a three-character prefix, such as ^表 plus
-                // one more character. It is swapped for ^续 so that continuation titles match.
-                string pattern2 = @"^续" + GlobalVariable.patternTableTitle.Remove(0, 3);
+                string titlePattern = GlobalVariable.patternTableTitle;
+                // patternTableTitle starts with the three characters ^续*. They are swapped for ^续
+                // so that only continuation titles match.
+                string continuedTitlePattern = @"^续" + GlobalVariable.patternTableTitle.Remove(0, 3);
                 Paragraph tableParagraph = table.Range.Paragraphs.First;
                 Paragraph tableTitle = tableParagraph.Previous();
                 string tableTitleText = GlobalFunction.GetFullTextTrimAll(tableTitle);
@@ -106,7 +106,7 @@ namespace 格式帮
                 }
                 if (tableTitle.Range.Information[WdInformation.wdActiveEndPageNumber] != tableParagraph.Range.Information[WdInformation.wdActiveEndPageNumber])
                     s += "错误:表题与表格应位于同一页\n";
-                if (!Regex.IsMatch(tableTitleText, pattern1))
+                if (!Regex.IsMatch(tableTitleText, titlePattern))
                 {
                     s += "提醒:表题格式不对,可能存在多余或空白字符，正确写法如 表1" + GlobalVariable.patternTableTitleConnector + "1 或 续表1" + GlobalVariable.patternTableTitleConnector + "1\n";
                 }
@@ -115,10 +115,10 @@ namespace 格式帮
                     // A continued table repeats the previous number, so the counter is stepped
                     // back before the comparison. The caller must already have advanced
                     // curTableNum for this table.
-                    if (Regex.IsMatch(tableTitleText, pattern2)) curTableNum--;
+                    if (Regex.IsMatch(tableTitleText, continuedTitlePattern)) curTableNum--;
                     string c = "";
-                    string pattern3 = @"\d+" + GlobalVariable.patternTableTitleConnector + @"\d+";
-                    string[] chapterTable = Regex.Split(Regex.Match(tableTitleText, pattern3).Value, GlobalVariable.patternTableTitleConnector);
+                    string numberPattern = @"\d+" + GlobalVariable.patternTableTitleConnector + @"\d+";
+                    string[] chapterTable = Regex.Split(Regex.Match(tableTitleText, numberPattern).Value, GlobalVariable.patternTableTitleConnector);
                     int chapterNum_t = int.Parse(chapterTable[0]);
                     int tableNum_t = int.Parse(chapterTable[1]);
                     if (chapterNum_t != curChapter || tableNum_t != curTableNum)

@@ -1,5 +1,5 @@
-// The style check (issue 7) and its slips (issue 11, items 1 and 3): the sample thesis with one
-// fault of each kind, each with its own message, and the same thesis mended, with none.
+// The style check: the sample thesis with one fault of each kind, each with its own message,
+// and the same thesis mended, with none.
 using System;
 using System.Collections.Generic;
 using System.IO;
