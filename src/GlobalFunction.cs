@@ -488,8 +488,7 @@ namespace 格式帮
                     if (reader["c_LocalPlugin"].ToString() == "1")
                     {
                         GlobalVariable.PluginName = reader["c_PluginName"].ToString();
-                        selectTemplate = "update version set c_PluginName='" + GlobalVariable.PluginName.Replace("'", "''") + "'";
-                        SQliteOperator.SqlExec(selectTemplate);
+                        SQliteOperator.SqlExec("update version set c_PluginName='" + GlobalVariable.PluginName.Replace("'", "''") + "'");
                     }
 
 
